@@ -217,7 +217,7 @@ public class DataManager {
 			return dateLastLoging;
 		}
 		set {
-			PlayerPrefs.SetString("LASTDAY",value.ToFileTime() + string.Empty);
+			PlayerPrefs.SetString("LASTDAY",value.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture));
 		}
 	}
 

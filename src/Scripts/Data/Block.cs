@@ -6,12 +6,13 @@ using UnityEngine;
 #endregion
 
 [Serializable]
-public class BlockData
+public class Block
 {
 
     #region Public Fields
 
-    public BLOCK_TYPE type;
+    public BLOCK_TYPE blockType;
+    public Sprite imageInEditor;
     public Color colorEditor = Color.white;
     public Color colorIngame = Color.white;
     #endregion

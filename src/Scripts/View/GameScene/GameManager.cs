@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameManager : Singleton<GameManager>
+{
+    public BlockManager blockManager;
+}
