@@ -161,6 +161,10 @@ namespace Example
             {
                 line.Append(" <" + image.sprite.name + ">");
             }
+            if (image != null && image.fillAmount < 1)
+            {
+                line.Append(" [" + (int)(image.fillAmount * 100) + "% filled]");
+            }
             if (raw != null && raw.texture != null)
             {
                 line.Append(" <icon " + raw.texture.width + "x" + raw.texture.height + ">");

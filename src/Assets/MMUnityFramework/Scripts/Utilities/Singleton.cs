@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
-    static T instance;
+    protected static T instance;
 
     // The scene's one instance; found again once a scene change has destroyed it.
     public static T Instance
