@@ -265,8 +265,8 @@ namespace Example
             {
                 ((TestSceneController)blocks).buttonBack = Btn("ButtonBack", board);
             }
-            Btn("ButtonTut", board).gameObject.AddComponent<ButtonTut>().tutPrefab = blocks.tutChap1;
-            ButtonTut buttonTut = board.GetChild(board.childCount - 1).GetComponent<ButtonTut>();
+            ButtonTut buttonTut = Btn("ButtonTut", board).gameObject.AddComponent<ButtonTut>();
+            buttonTut.tutPrefab = blocks.tutChap1;
             buttonTut.GetComponent<Button>().onClick.AddListener(buttonTut.ShowTut);
 
             GUIManager gui = Add<GUIManager>("GUIManager", null);
@@ -296,7 +296,7 @@ namespace Example
             gui.panelPause = pause;
             gui.panelRating = rating;
             gui.panelShop = Shared(canvas);
-            gui.panelFreeCoin = canvas.GetComponentInChildren<PanelFreeCoin>() ?? FindIn<PanelFreeCoin>(canvas);
+            gui.panelFreeCoin = FindIn<PanelFreeCoin>(canvas);
             gui.panelGetFreeCoin = FindIn<PanelGetFreeCoin>(canvas);
             Btn("ButtonShop", board, gui.ShowShop);
             Add<GameManager>("GameManager", null).blockManager = blocks;

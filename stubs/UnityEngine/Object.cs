@@ -35,11 +35,6 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return Instantiate(original, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
             GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             bool building = Host.building;
@@ -50,7 +45,6 @@ namespace UnityEngine
                 CopyFields(pair.Key, pair.Value, map);
             }
             copy.name = source.name + "(Clone)";
-            copy.transform.SetParent(parent, false);
             Host.building = building;
             if (copy.activeInHierarchy)
             {
@@ -211,10 +205,6 @@ namespace UnityEngine
         [NonSerialized] readonly Transform rect;
 
         public bool activeSelf { get; internal set; } = true;
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name)
         {

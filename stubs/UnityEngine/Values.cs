@@ -155,7 +155,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
@@ -245,7 +244,6 @@ namespace UnityEngine
 
     public enum RuntimePlatform
     {
-        LinuxPlayer = 13,
         Android = 11
     }
 
