@@ -25,13 +25,6 @@ namespace Example
             Host.RegisterScene("GameScene", () => Game(false));
             Host.RegisterScene("GameTestScene", () => Game(true));
             Host.RegisterScene("LevelEditor2", LevelEditor);
-            // The store's catalogue (the billing stand-in's prices).
-            string[] prices = { "$0.99", "$3.99", "$1.99", "$0.99", "$0.99" };
-            List<InappItemConfig> items = Items();
-            for (int i = 0; i < items.Count; i++)
-            {
-                StoreStandIn.prices[Config.package_name + "." + items[i].id] = prices[i];
-            }
         }
 
         // The game's assets, read as Unity reads them into their ScriptableObjects.
@@ -110,6 +103,12 @@ namespace Example
             ShopController shop = Add<ShopController>("PanelShop", canvas, false);
             IAPController iap = Add<IAPController>("IAPController", null);
             iap.listInappItem = Items();
+            // The store's catalogue (the billing stand-in's prices).
+            string[] prices = { "$0.99", "$3.99", "$1.99", "$0.99", "$0.99" };
+            for (int i = 0; i < iap.listInappItem.Count; i++)
+            {
+                StoreStandIn.prices[Config.package_name + "." + iap.listInappItem[i].id] = prices[i];
+            }
             shop.packs = iap.listInappItem.Select(item =>
             {
                 ButtonPack pack = Btn("Button_" + item.id, shop.transform).gameObject.AddComponent<ButtonPack>();
