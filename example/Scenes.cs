@@ -56,9 +56,9 @@ namespace Example
             return canvas.transform;
         }
 
-        static GameObject Close(GameObject panel, string name)
+        static GameObject Close(GameObject panel, string name, bool sound = true)
         {
-            Btn(name, panel.transform, () => panel.SetActive(false));
+            Btn(name, panel.transform, () => panel.SetActive(false), true, sound);
             return panel;
         }
 
@@ -254,6 +254,7 @@ namespace Example
             blocks.stars = Enumerable.Range(0, 3).Select(n => (RectTransform)Img("Star", board, "star", false).transform).ToArray();
             blocks.panelNotification = Close(Obj("PanelNotification", canvas, false), "ButtonCloseNotification");
             Label("TextNotification", blocks.panelNotification.transform);
+            blocks.panelNotification.AddComponent<AutoInvisible>().timeOutDefault = 2;
             blocks.tutChap1 = Tut<TutController>("TutChap1");
             blocks.tutChap2 = Tut<TutChap2Controller>("TutChap2");
             blocks.panelNonClick = Obj("PanelNonClick", canvas, false);
@@ -277,9 +278,11 @@ namespace Example
             Label("TextReward", complete.panelReward.transform, "+5");
             complete.panelNoReward = Obj("PanelNoReward", complete.transform);
             complete.imageCoin = Img("ImageCoin", complete.panelReward.transform, "coin").transform;
+            complete.gameObject.AddComponent<ObjectWithSound>().soundClip = new AudioClip { name = "win" };
             PanelLose lose = Add<PanelLose>("PanelLose", canvas, false);
             lose.buttonRestart = Btn("ButtonLoseRestart", lose.transform);
             lose.buttonHome = Btn("ButtonLoseHome", lose.transform);
+            lose.gameObject.AddComponent<ObjectWithSound>().soundClip = new AudioClip { name = "lose" };
             PanelPauseController pause = Add<PanelPauseController>("PanelPause", canvas, false);
             pause.buttonRestart = Btn("ButtonPauseRestart", pause.transform);
             pause.buttonHome = Btn("ButtonPauseHome", pause.transform);
@@ -334,7 +337,7 @@ namespace Example
             editor.textNumberBlock = Label("TextNumberBlock", panel);
             editor.textNumberStar = Label("TextNumberStar", panel);
             editor.stars = Enumerable.Range(0, 3).Select(n => (RectTransform)Img("Star", panel, "star", false).transform).ToArray();
-            editor.panelNotification = Close(Obj("PanelNotification", canvas, false), "ButtonCloseNotification");
+            editor.panelNotification = Close(Obj("PanelNotification", canvas, false), "ButtonCloseNotification", false);
             Label("TextNotification", editor.panelNotification.transform);
 
             editor.panelSelectTiled = Add<PanelSelectTiled>("PanelSelectTiled", canvas);

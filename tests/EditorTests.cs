@@ -71,6 +71,9 @@ public class EditorTests : GameTest
         Assert.Contains("\"Level not valid\"", Screen);
         Run("type InputLevel 1", "tap ButtonLoad");
         Assert.Contains("\"Chapter not valid\"", Screen);
+        Run("tap ButtonCloseNotification");
+        Assert.DoesNotContain("PanelNotification", Screen);
+        Assert.False(Logged("[error]"));
         Run("type InputChapter 1", "tap ButtonLoad");
         Assert.Contains("\"File not found\"", Screen);
     }

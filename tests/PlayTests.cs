@@ -47,10 +47,13 @@ public class PlayTests : GameTest
         Play(1);
         Run("tap Cell 7");
         Assert.Contains("\"Not valid move\"", Screen);
+        Run("wait 3");
+        Assert.DoesNotContain("PanelNotification", Screen);
         Run("tap Cell 5");
         Assert.DoesNotContain("P1", Screen);
-        Run("tap Cell 4", "tap Cell 7", "wait 3");
+        Run("tap Cell 4", "tap Cell 7");
         Assert.Contains("\"You have to use all moves\"", Screen);
+        Run("wait 3");
         Assert.Contains("PanelLose", Screen);
         Run("tap ButtonLoseRestart", "wait 6", "tap Cell 4", "tap Cell 5", "tap Cell 2", "tap Cell 3", "tap Cell 6", "tap Cell 9", "tap Cell 8");
         Assert.Contains("\"Out of moves\"", Screen);
@@ -66,10 +69,13 @@ public class PlayTests : GameTest
         Play(2);
         Run("tap Cell 5", "wait 3");
         Assert.Contains("PanelLose", Screen);
+        Assert.Equal(1, Count("[sound] lose"));
+        DataManager.IsSoundOn = false;
         Run("tap ButtonLoseRestart", "wait 7");
         Assert.Equal(2, Count("[analytics] play_1_2"));
         Assert.DoesNotContain("PanelLose", Screen);
         Run("tap Cell 5", "wait 3", "tap ButtonLoseHome", "wait 0.1");
+        Assert.Equal(1, Count("[sound] lose"));
         Assert.Equal("SelectLevel", Host.ActiveScene);
     }
 
@@ -97,11 +103,14 @@ public class PlayTests : GameTest
         Run(Answer);
         Run("tap Cell 7", "wait 3");
         Assert.True(DataManager.IsUnlockChapter(2));
+        Assert.Equal(1, Count("[sound] win"));
+        DataManager.IsSoundOn = false;
         Run("tap ButtonCompleteRestart", "wait 6", "tap Cell 2", "tap Cell 5", "tap Cell 6", "tap Cell 9", "tap Cell 8", "tap Cell 7", "wait 3");
         Assert.Contains("TextStars \"2\"", Screen);
         Assert.StartsWith("3:3:", DataManager.StarString(1));
         Assert.Equal(5, DataManager.Coin);
         Assert.Contains("PanelNoReward", Screen);
+        Assert.Equal(1, Count("[sound] win"));
         Assert.Equal(2, DataManager.GetCurrentLevel(1));
     }
 
