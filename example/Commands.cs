@@ -111,7 +111,7 @@ namespace Example
         }
 
         // S start, E end, N normal, L lock, P path (with its place), T trap; * a star, + open to the path,
-        // ! a trap showing, . not shown yet.
+        // ! a trap showing, . not shown yet; [-] covered by a panel.
         static string Board(GameObject grid, int depth)
         {
             var board = new StringBuilder();
@@ -133,6 +133,7 @@ namespace Example
                 {
                     code += (button.manager.listButtonStar.Contains(button) ? "*" : string.Empty) + (button.canBePath ? "+" : string.Empty);
                 }
+                code += Host.Covered(go.GetComponent<Button>()) ? "[-]" : string.Empty;
                 board.Append((i % columns == 0 ? new string(' ', depth * 2) : " ") + code.PadRight(4));
                 if (i % columns == columns - 1)
                 {
@@ -179,7 +180,7 @@ namespace Example
             }
             if (control != null && !(control is InputField))
             {
-                line.Append(control.interactable ? " [tap]" : " [-]");
+                line.Append(control.interactable && !Host.Covered(control) ? " [tap]" : " [-]");
             }
             screen.AppendLine(line.ToString());
             if (go.GetComponent<GridLayoutGroup>() != null)

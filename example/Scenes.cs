@@ -49,11 +49,21 @@ namespace Example
             return db;
         }
 
+        static readonly Vector2 ScreenSize = new Vector2(1080, 1920);
+
         static Transform Canvas()
         {
             Canvas canvas = Add<Canvas>("Canvas", null);
-            ((RectTransform)canvas.transform).sizeDelta = new Vector2(1080, 1920);
+            ((RectTransform)canvas.transform).sizeDelta = ScreenSize;
             return canvas.transform;
+        }
+
+        // A full-screen panel: an Image the size of the canvas, which takes the taps meant for what lies under it.
+        static T Cover<T>(T panel) where T : Component
+        {
+            panel.gameObject.AddComponent<Image>();
+            ((RectTransform)panel.transform).sizeDelta = ScreenSize;
+            return panel;
         }
 
         static GameObject Close(GameObject panel, string name, bool sound = true)
@@ -86,11 +96,11 @@ namespace Example
             coins.textCoin = Label("TextCoin", coins.transform);
             coins.imageCoin = Img("ImageCoin", coins.transform, "coin");
 
-            PanelGetFreeCoin getCoin = Add<PanelGetFreeCoin>("PanelGetFreeCoin", canvas, false);
+            PanelGetFreeCoin getCoin = Cover(Add<PanelGetFreeCoin>("PanelGetFreeCoin", canvas, false));
             getCoin.imageCoin = Img("ImageCoin", getCoin.transform, "coin");
             getCoin.textCoin = Label("TextCoin", getCoin.transform);
             Btn("ButtonGetCoin", getCoin.transform, getCoin.GetCoin);
-            PanelFreeCoin freeCoin = Add<PanelFreeCoin>("PanelFreeCoin", canvas, false);
+            PanelFreeCoin freeCoin = Cover(Add<PanelFreeCoin>("PanelFreeCoin", canvas, false));
             freeCoin.buttonWatch = Btn("ButtonWatch", freeCoin.transform);
             freeCoin.panelGetFreeCoin = getCoin;
             Btn("ButtonCloseFreeCoin", freeCoin.transform, freeCoin.ClosePanel);
@@ -100,7 +110,7 @@ namespace Example
             freeButton.textTimeRemaining = Label("TextTime", freeButton.transform);
             freeButton.panelFreeCoin = freeCoin;
 
-            ShopController shop = Add<ShopController>("PanelShop", canvas, false);
+            ShopController shop = Cover(Add<ShopController>("PanelShop", canvas, false));
             IAPController iap = Add<IAPController>("IAPController", null);
             iap.listInappItem = Items();
             // The store's catalogue (the billing stand-in's prices).
@@ -126,7 +136,7 @@ namespace Example
             spawn.spread = 150;
 
             MMNotification notification = Add<MMNotification>("MMNotification", canvas);
-            notification.panel = Obj("PanelPopup", notification.transform, false);
+            notification.panel = Cover(Obj("PanelPopup", notification.transform, false).transform).gameObject;
             notification.textContent = Label("TextContent", notification.panel.transform);
             notification.buttonYes = Btn("ButtonYes", notification.panel.transform);
             notification.textYes = Label("TextYes", notification.buttonYes.transform);
@@ -219,7 +229,9 @@ namespace Example
 
         static T Tut<T>(string name) where T : Component
         {
+            // A later root with a canvas of its own (an overlay), which its image fills.
             Button tut = Btn(name, null);
+            tut.gameObject.AddComponent<Canvas>();
             Label("TextTut", tut.transform, "Tap a block next to the dino to lead it to the food");
             return Host.MakePrefab(tut.gameObject.AddComponent<T>());
         }
@@ -257,7 +269,7 @@ namespace Example
             blocks.panelNotification.AddComponent<AutoInvisible>().timeOutDefault = 2;
             blocks.tutChap1 = Tut<TutController>("TutChap1");
             blocks.tutChap2 = Tut<TutChap2Controller>("TutChap2");
-            blocks.panelNonClick = Obj("PanelNonClick", canvas, false);
+            blocks.panelNonClick = Cover(Obj("PanelNonClick", canvas, false).transform).gameObject;
             blocks.buttonPause = Btn("ButtonPause", board);
             blocks.buttonHint = Btn("ButtonHint", board, blocks.ShowHint);
             blocks.buttonRestart = Btn("ButtonRestart", board, blocks.Restart);
@@ -270,7 +282,7 @@ namespace Example
             buttonTut.GetComponent<Button>().onClick.AddListener(buttonTut.ShowTut);
 
             GUIManager gui = Add<GUIManager>("GUIManager", null);
-            PanelComplete complete = Add<PanelComplete>("PanelComplete", canvas, false);
+            PanelComplete complete = Cover(Add<PanelComplete>("PanelComplete", canvas, false));
             complete.buttonNext = Btn("ButtonNext", complete.transform);
             complete.buttonRestart = Btn("ButtonCompleteRestart", complete.transform);
             complete.stars = Enumerable.Range(0, 3).Select(n => Img("Star", complete.transform, "star").gameObject).ToArray();
@@ -279,15 +291,15 @@ namespace Example
             complete.panelNoReward = Obj("PanelNoReward", complete.transform);
             complete.imageCoin = Img("ImageCoin", complete.panelReward.transform, "coin").transform;
             complete.gameObject.AddComponent<ObjectWithSound>().soundClip = new AudioClip { name = "win" };
-            PanelLose lose = Add<PanelLose>("PanelLose", canvas, false);
+            PanelLose lose = Cover(Add<PanelLose>("PanelLose", canvas, false));
             lose.buttonRestart = Btn("ButtonLoseRestart", lose.transform);
             lose.buttonHome = Btn("ButtonLoseHome", lose.transform);
             lose.gameObject.AddComponent<ObjectWithSound>().soundClip = new AudioClip { name = "lose" };
-            PanelPauseController pause = Add<PanelPauseController>("PanelPause", canvas, false);
+            PanelPauseController pause = Cover(Add<PanelPauseController>("PanelPause", canvas, false));
             pause.buttonRestart = Btn("ButtonPauseRestart", pause.transform);
             pause.buttonHome = Btn("ButtonPauseHome", pause.transform);
             pause.blockManager = blocks;
-            PanelRating rating = Add<PanelRating>("PanelRating", canvas, false);
+            PanelRating rating = Cover(Add<PanelRating>("PanelRating", canvas, false));
             rating.panelComplete = complete;
             rating.imageStar = Enumerable.Range(1, 5).Select(n => Btn("ButtonStar" + n, rating.transform, () => rating.OnClickStar(n)).GetComponent<Image>()).ToArray();
             rating.buttonRate = Btn("ButtonRateUs", rating.transform, rating.Rate);
@@ -350,7 +362,7 @@ namespace Example
             tile.textNameTiled = Label("TextName", tile.transform);
             editor.panelSelectTiled.buttonSelectTiled = Host.MakePrefab(tile);
 
-            editor.panelCreate = Add<PanelCreateController>("PanelCreate", canvas, false);
+            editor.panelCreate = Cover(Add<PanelCreateController>("PanelCreate", canvas, false));
             editor.panelCreate.inputWidth = Input("InputWidth", editor.panelCreate.transform);
             editor.panelCreate.inputHeight = Input("InputHeight", editor.panelCreate.transform);
             editor.panelCreate.buttonCreate = Btn("ButtonOK", editor.panelCreate.transform, null, true, false);

@@ -32,8 +32,9 @@ public class PlayTests : GameTest
         Commands.Start("GameScene");
         Run("wait 6");
         Assert.Contains("TutChap1", Screen);
+        Run("tap Cell 2", "tap TutChap1");
         Assert.Contains("S    N+   N*  ", Screen);
-        Run("tap TutChap1", "tap Cell 2", "tap Cell 3");
+        Run("tap Cell 2", "tap Cell 3");
         Assert.Contains("S    P1   P2* ", Screen);
         Assert.Contains("TextStars \"1\"", Screen);
         Run(Answer.Skip(2).Concat(new[] { "tap Cell 7", "wait 3" }).ToArray());
@@ -91,6 +92,8 @@ public class PlayTests : GameTest
         Assert.Equal(2, DataManager.GetCurrentLevel(1));
         Assert.StartsWith("3:0:", DataManager.StarString(1));
         Assert.Equal(5, DataManager.Coin);
+        Run("tap Cell 3");
+        Assert.Contains("P5*", Screen);
         Run("tap ButtonNext", "wait 7");
         Assert.Contains("TextLevel \"level 2\"", Screen);
     }
@@ -177,7 +180,7 @@ public class PlayTests : GameTest
         Assert.DoesNotContain("PanelPause", Screen);
         Run("tap Cell 5", "wait 3", "key Escape");
         Assert.DoesNotContain("PanelPause", Screen);
-        Run("tap ButtonPause", "tap ButtonPauseHome", "wait 0.1");
+        Run("tap ButtonLoseRestart", "wait 6", "tap ButtonPause", "tap ButtonPauseHome", "wait 0.1");
         Assert.Equal("SelectLevel", Host.ActiveScene);
     }
 

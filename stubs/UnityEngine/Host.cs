@@ -118,10 +118,10 @@ namespace UnityEngine
             SetFocus(true);
         }
 
-        // A tap does nothing where the control can't be used, as on a device.
+        // A tap does nothing where the control can't be used or is covered, as on a device.
         public static bool Tap(Selectable control)
         {
-            if (control == null || !control.interactable || !control.enabled || !control.gameObject.activeInHierarchy)
+            if (control == null || !control.interactable || !control.enabled || !control.gameObject.activeInHierarchy || Covered(control))
             {
                 return false;
             }
@@ -134,6 +134,26 @@ namespace UnityEngine
                 toggle.isOn = !toggle.isOn;
             }
             return true;
+        }
+
+        // A tap goes to what is drawn on top: a control is covered by an active object drawn after it (later in
+        // the scene's order, parents before their children) whose raycast-target Image is the size of its canvas.
+        public static bool Covered(Selectable control)
+        {
+            List<GameObject> drawn = objects.Where(o => o.transform.parent == null).SelectMany(Tree).ToList();
+            return drawn.Skip(drawn.IndexOf(control.gameObject) + 1).Any(o => o.activeInHierarchy && Covers(o));
+        }
+
+        static bool Covers(GameObject go)
+        {
+            Image image = go.GetComponent<Image>();
+            Transform canvas = go.transform;
+            while (canvas != null && canvas.GetComponent<Canvas>() == null)
+            {
+                canvas = canvas.parent;
+            }
+            return image != null && image.enabled && image.raycastTarget && canvas != null
+                && ((RectTransform)go.transform).sizeDelta.Equals(((RectTransform)canvas).sizeDelta);
         }
 
         public static void Wait(float seconds)

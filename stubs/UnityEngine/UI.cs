@@ -72,6 +72,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public float fillAmount = 1f;
         public Material material = new Material();
+        public bool raycastTarget = true;
     }
 
     public class RawImage : Behaviour
