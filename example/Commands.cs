@@ -32,6 +32,11 @@ namespace Example
                 return;
             }
             Host.Print("> " + line.Trim());
+            if (!Valid(words))
+            {
+                Host.Print("bad command: " + line.Trim());
+                return;
+            }
             switch (words[0])
             {
                 case "tap":
@@ -69,6 +74,25 @@ namespace Example
                 default:
                     Host.Print("unknown command: " + words[0]);
                     break;
+            }
+        }
+
+        // A command has what it needs: a name, a number or a key after its word.
+        static bool Valid(string[] words)
+        {
+            switch (words[0])
+            {
+                case "tap":
+                    return words.Length > 1 && (words.Length == 2 || int.TryParse(words[2], out _));
+                case "type":
+                    return words.Length > 1;
+                case "key":
+                    return words.Length > 1 && Enum.TryParse<KeyCode>(words[1], true, out _);
+                case "away":
+                case "wait":
+                    return words.Length > 1 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out _);
+                default:
+                    return true;
             }
         }
 

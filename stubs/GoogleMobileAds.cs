@@ -75,6 +75,11 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
+        public void Destroy()
+        {
+            Host.Print("[ads] interstitial destroyed");
+        }
+
         public void Show()
         {
             Host.Print("[ads] interstitial shown");

@@ -62,12 +62,16 @@ public class EditorTests : GameTest
         string saved = Board;
         Editor("1", new[] { "type InputChapter 1", "tap ButtonLoad" });
         Assert.Equal(saved, Board);
+        Run("tap B_1-1");
+        Assert.StartsWith("S N1* N2* N / T N4 N3*", Board);
     }
 
     [Fact]
-    public void LoadNeedsLevelChapterAndFile()
+    public void CreateAndLoadNeedLevelChapterAndFile()
     {
-        Editor("", new[] { "tap ButtonLoad" });
+        Editor("", new[] { "type InputChapter 1", "tap ButtonCreate" });
+        Assert.DoesNotContain("PanelCreate", Screen);
+        Run("type InputChapter", "tap ButtonLoad");
         Assert.Contains("\"Level not valid\"", Screen);
         Run("type InputLevel 1", "tap ButtonLoad");
         Assert.Contains("\"Chapter not valid\"", Screen);
@@ -81,8 +85,8 @@ public class EditorTests : GameTest
     [Fact]
     public void SaveImageWritesAJpeg()
     {
-        Editor("1", Paint, new[] { "tap ButtonImage" });
-        byte[] image = File.ReadAllBytes(Path.Combine(folder, "Blocks", "ImageLevels", "1.jpg"));
+        Editor("2", Paint, new[] { "tap ButtonImage" });
+        byte[] image = File.ReadAllBytes(Path.Combine(folder, "Blocks", "ImageLevels", "2.jpg"));
         Assert.Equal(new byte[] { 0xFF, 0xD8 }, image.Take(2));
         Assert.Contains("\"Save Image\"", Screen);
     }
@@ -114,6 +118,15 @@ public class EditorTests : GameTest
     {
         Editor("1", Paint, new[] { "tap Tile 1", "tap B_1-1", "tap Tile 2", "tap B_0-3", "tap ButtonDrawPath" });
         Assert.Equal("N N+ N E / T S N+ N / N N+ N N", Board);
+    }
+
+    [Fact]
+    public void DrawPathWaitsForBothAStartAndAnEnd()
+    {
+        Editor("1", new[] { "type InputChapter 1", "tap ButtonCreate", "type InputWidth 3", "type InputHeight 3", "tap ButtonOK", "tap Tile 2", "tap B_2-2" });
+        Assert.Contains("ButtonDrawPath [-]", Screen);
+        Run("tap Tile 1", "tap B_0-0", "tap Tile 3", "tap B_0-0");
+        Assert.Contains("ButtonDrawPath [-]", Screen);
     }
 
     [Fact]

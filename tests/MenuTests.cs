@@ -13,13 +13,13 @@ public class MenuTests : GameTest
     const string Store = "[store] purchase of com.samplestudio.puzzle.google.";
 
     // The server's config with two promoted apps, their icon a PNG in the data folder.
-    void Server(int showCross)
+    void Server(int showCross, int score = 1)
     {
         string icon = Path.Combine(folder, "icon.png");
         Directory.CreateDirectory(folder);
         File.WriteAllBytes(icon, new Texture2D(2, 2).EncodeToPNG());
-        string app = "{\"id\":\"ID\",\"name\":\"ID game\",\"package\":\"com.x.ID\",\"image\":\"file://" + icon + "\",\"link\":\"market://ID\",\"score\":1}";
-        ServerConfig("{\"DelayAd\":2,\"ShowCross\":" + showCross + ",\"ShowAd\":1,\"AdChildren\":0,\"TimeAd\":40,\"FirstGift\":25,"
+        string app = "{\"id\":\"ID\",\"name\":\"ID game\",\"package\":\"com.x.ID\",\"image\":\"file://" + icon + "\",\"link\":\"market://ID\",\"score\":" + score + "}";
+        ServerConfig("{\"DelayAd\":2,\"ShowCross\":" + showCross + ",\"ShowAd\":1,\"AdChildren\":0,\"TimeAd\":40,\"FirstGift\":25,\"Gift\":\"30-40\","
             + "\"TimeGift\":120,\"TimeAdPause\":90,\"MaxVideo\":3,\"AppPromotion\":[" + app.Replace("ID", "blocks") + "," + app.Replace("ID", "jump") + "]}");
     }
 
@@ -223,6 +223,11 @@ public class MenuTests : GameTest
         Run("wait 31");
         Assert.DoesNotContain("TextName \"" + name + "\"", Screen);
         Assert.Contains("<icon 2x2>", Screen);
+        Server(1, 0);
+        Restart();
+        Run("wait 35");
+        Assert.Contains("<icon 2x2>", Screen);
+        Assert.Equal(2, GetAppPromotion.Instance.listAppData.Count(a => a != null));
     }
 
     [Fact]
@@ -232,8 +237,8 @@ public class MenuTests : GameTest
         AndroidJavaObject.installedPackages.Add("com.x.jump");
         DataManager.SetCurrentLevel(1, 5);
         Commands.Start("SelectLevel");
-        Assert.Equal(new object[] { 2f, 0, 1, 40, 25, 120f, 90f, 3 }, new object[] { DataManager.DelayAd, DataManager.ShowCross, DataManager.ShowAd,
-            DataManager.TimeAd, DataManager.FirstGift, DataManager.TimeFreeGift, DataManager.TimeAdPause, DataManager.NumberMaxVideo });
+        Assert.Equal(new object[] { 2f, 0, 1, 40, 25, 30, 40, 120f, 90f, 3 }, new object[] { DataManager.DelayAd, DataManager.ShowCross, DataManager.ShowAd,
+            DataManager.TimeAd, DataManager.FirstGift, DataManager.MinGift, DataManager.MaxGift, DataManager.TimeFreeGift, DataManager.TimeAdPause, DataManager.NumberMaxVideo });
         Assert.Equal(new[] { "blocks game" }, GetAppPromotion.Instance.listAppData.Select(a => a.name));
         Assert.Contains("TextTime \"2m 00s\"", Screen);
         Run("wait 5");

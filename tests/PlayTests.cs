@@ -148,7 +148,10 @@ public class PlayTests : GameTest
         Assert.Contains("S    P1   N*+", Screen);
         Run("tap Cell 2");
         Assert.Contains("S    P1   N*+", Screen);
-        Run("tap ButtonHint", "tap ButtonHint", "tap ButtonHint", "tap ButtonHint", "tap ButtonHint", "wait 3");
+        Run("tap Cell 3", "tap Cell 6", "tap ButtonHint");
+        Assert.Contains("TextStars \"1\"", Screen);
+        Assert.Equal(2, Screen.Split('\n').Count(l => l.Trim() == "Star <star>"));
+        Run("tap ButtonHint", "tap ButtonHint", "tap ButtonHint", "tap ButtonHint", "wait 3");
         Assert.Contains("PanelComplete", Screen);
         Assert.Equal(200 - 6 * 20 + 5, DataManager.Coin);
     }
@@ -171,8 +174,9 @@ public class PlayTests : GameTest
         Play(2);
         Run("tap ButtonPause");
         Assert.Contains("PanelPause", Screen);
-        Run("tap ButtonPauseRestart");
+        Run("tap ButtonPauseRestart", "wait 6");
         Assert.DoesNotContain("PanelPause", Screen);
+        Assert.Equal(2, Count("[analytics] play_1_2"));
         Run("key Escape");
         Assert.Contains("PanelPause", Screen);
         Run("key Escape", "tap ButtonShop", "key Escape");

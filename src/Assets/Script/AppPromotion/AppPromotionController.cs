@@ -79,12 +79,14 @@ public class AppPromotionController : MonoBehaviour
             if (GetAppPromotion.Instance.listAppData.Count > 1)
             {
                 AppPromotionData data = appData;
-                GetAppPromotion.Instance.listAppData.RemoveAt(currentDataIndex);
+                if (data != null)
+                    GetAppPromotion.Instance.listAppData.RemoveAt(currentDataIndex);
                 currentDataIndex = UnityEngine.Random.Range(0, GetAppPromotion.Instance.listAppData.Count);
                 AppPromotionData newData = GetAppPromotion.Instance.listAppData[currentDataIndex];
                 SetupData(newData);
                 timeOutApp = 30;
-                GetAppPromotion.Instance.listAppData.Add(data);
+                if (data != null)
+                    GetAppPromotion.Instance.listAppData.Add(data);
             }
         }
     }

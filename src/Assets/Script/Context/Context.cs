@@ -32,7 +32,7 @@ public class Context
 
     public static bool HasNetwork()
     {
-        return Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     public static bool isShowAd;
@@ -115,7 +115,7 @@ public class Context
         int childAd = int.Parse(appData["AdChildren"].ToString());
         int timeAd = int.Parse(appData["TimeAd"].ToString());
         int firstGift = int.Parse(appData["FirstGift"].ToString());
-        string gift = appData["FirstGift"].ToString();
+        string gift = appData.ContainsKey("Gift") ? appData["Gift"].ToString() : string.Empty;
         float timeGift = float.Parse(appData["TimeGift"].ToString());
         float timeAdPause = float.Parse(appData["TimeAdPause"].ToString());
         int maxVideo = int.Parse(appData["MaxVideo"].ToString());

@@ -11,7 +11,9 @@ public class PanelFreeCoin : BasePanel {
 	}
 
 	void OnClickWatch() {
-		PersistentSingleton<GoogleAds>.Instance.ShowRewardBasedVideo(OnRewarded);
+		if(PersistentSingleton<GoogleAds>.Instance.isVideoRewardReady()) {
+			PersistentSingleton<GoogleAds>.Instance.ShowRewardBasedVideo(OnRewarded);
+		}
 	}
 
 	// The first video ever gives FirstGift, the next ones between MinGift and MaxGift.

@@ -11,8 +11,11 @@ public class PanelLose : BasePanel {
 	void Awake() {
 		buttonRestart.onClick.AddListener(Restart);
 		buttonHome.onClick.AddListener(GoToMenu);
-		StartCoroutine(IEShowAd());
     }
+
+	void OnEnable() {
+		StartCoroutine(IEShowAd());
+	}
 
 	void GoToMenu()
 	{

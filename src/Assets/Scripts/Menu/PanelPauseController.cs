@@ -19,6 +19,7 @@ public class PanelPauseController : MonoBehaviour {
 
 	void OnRestart() {
 		gameObject.SetActive(false);
+		blockManager.Restart();
 	}
 	// Update is called once per frame
 	void Update () {

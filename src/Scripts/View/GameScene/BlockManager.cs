@@ -422,6 +422,7 @@ public class BlockManager : Singleton<BlockManager>
                 ResetDirection();
             }
             ShowAvailableBlock((int)currentBlockPath.pos.x, (int)currentBlockPath.pos.y);
+            canWin = CheckWin((int)currentBlockPath.pos.x, (int)currentBlockPath.pos.y);
         }
         else if (listPath.Count <= level.numberBlock) 
         {
@@ -628,7 +629,10 @@ public class BlockManager : Singleton<BlockManager>
         block = blockDatabase.GetBlockByType(BLOCK_TYPE.NORMAL);
         for (int i = indexHint; i < listPath.Count; i++)
         {
-           
+            if (listPath[i].starIndex != -1)
+            {
+                stars[listPath[i].starIndex].gameObject.SetActive(true);
+            }
             listPath[i].SetBlockData(block);
             
         }
@@ -648,6 +652,7 @@ public class BlockManager : Singleton<BlockManager>
                 stars[listPath[i].starIndex].gameObject.SetActive(false);
             }
         }
+        numberStar = starCount;
         textNumberBlock.text = "" + (level.numberBlock + 1 - listPath.Count);
     }
     public void ShowAvailableBlock(int posX, int posY)

@@ -57,6 +57,7 @@ public class GoogleAds : PersistentSingleton<GoogleAds>
     void HandleInterstitialClosed(object sender, EventArgs args)
     {
         Context.isShowAd = false;
+        interstitial.Destroy();
         RequestInterstitialAds();
     }
 

@@ -151,6 +151,7 @@ public class BlockEditorManager : MonoBehaviour
         if (string.IsNullOrEmpty(inputLevel.text))
         {
             Debug.Log("Level not valid");
+            return;
         }
         else
         {
@@ -160,6 +161,7 @@ public class BlockEditorManager : MonoBehaviour
         if (string.IsNullOrEmpty(inputChapter.text))
         {
             Debug.Log("Chapter not valid");
+            return;
         }
         else
         {
@@ -416,7 +418,6 @@ public class BlockEditorManager : MonoBehaviour
     void LoadLevel(string text)
     {
         Debug.Log(text);
-        isDrawPath = true;
 
         string[] line = text.Split('|');
 
@@ -426,6 +427,7 @@ public class BlockEditorManager : MonoBehaviour
 
         Debug.Log(col + "x" + row);
         CreateLevel(col, row);
+        isDrawPath = true;
 
         string[] blockRows = mapString.Split('-');
         for (int i = 0; i < blockRows.Length; i++)
@@ -502,8 +504,9 @@ public class BlockEditorManager : MonoBehaviour
         tex.Apply();
 
         byte[] bytes = tex.EncodeToJPG();
+        Destroy(tex);
 
-        File.WriteAllBytes(pathImage + Context.currentLevel + ".jpg", bytes);
+        File.WriteAllBytes(pathImage + level + ".jpg", bytes);
         panelNotification.SetActive(true);
         panelNotification.GetComponentInChildren<Text>().text = "Save Image";
 
@@ -647,6 +650,7 @@ public class BlockEditorManager : MonoBehaviour
     {
         blockStart = null;
         buttonSave.interactable = false;
+        buttonDrawPath.interactable = false;
     }
 
     public void CancelEnd()
@@ -705,7 +709,7 @@ public class BlockEditorManager : MonoBehaviour
 
         blockEnd = buttonBlock;
 
-        if (blockEnd != null)
+        if (blockStart != null)
         {
             buttonDrawPath.interactable = true;
         }

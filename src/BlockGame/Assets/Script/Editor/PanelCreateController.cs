@@ -18,8 +18,12 @@ namespace LanletecLibrary
 
         void OnClickCreate()
         {
-            manager.CreateLevel(int.Parse(inputWidth.text), int.Parse(inputHeight.text));
-            gameObject.SetActive(false);
+            int width, height;
+            if (int.TryParse(inputWidth.text, out width) && int.TryParse(inputHeight.text, out height))
+            {
+                manager.CreateLevel(width, height);
+                gameObject.SetActive(false);
+            }
         }
     }
 }
