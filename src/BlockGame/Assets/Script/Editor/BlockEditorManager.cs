@@ -435,8 +435,8 @@ public class BlockEditorManager : MonoBehaviour
             string[] blockCols = blockRows[i].Split(':');
             for (int j = 0; j < blockCols.Length; j++)
             {
-                int pos = int.Parse(blockCols[j]);
-                BLOCK_TYPE blockType = (BLOCK_TYPE)pos;
+                int typeValue = int.Parse(blockCols[j]);
+                BLOCK_TYPE blockType = (BLOCK_TYPE)typeValue;
 
                 buttonBlocks[i, j].SetBlockData(GameDB.Instance.blockDatabase.GetBlockByType(blockType));
             }
@@ -467,11 +467,11 @@ public class BlockEditorManager : MonoBehaviour
             for (int i = 0; i < starBlock.Length; i++)
             {
                 int posStar = int.Parse(starBlock[i]);
-                int stand = posStar % 100;
-                int lie = (posStar - stand) / 100;
+                int idY = posStar % 100;
+                int idX = (posStar - idY) / 100;
 
-                Debug.Log(lie + ":" + stand);
-                SetBlockStar(buttonBlocks[lie, stand]);
+                Debug.Log(idX + ":" + idY);
+                SetBlockStar(buttonBlocks[idX, idY]);
             }
         }
      

@@ -15,9 +15,9 @@ public class ButtonSelectTiled : MonoBehaviour
         toggle.onValueChanged.AddListener(OnButtonChange);
     }
 
-    private void OnButtonChange(bool arg0)
+    private void OnButtonChange(bool isOn)
     {
-        if (arg0)
+        if (isOn)
         {
             manager.currentBlock = block;
         }
