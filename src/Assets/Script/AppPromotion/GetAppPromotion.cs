@@ -84,8 +84,7 @@ public class GetAppPromotion : PersistentSingleton<GetAppPromotion>
             int score = int.Parse(child["score"].ToString());
             if (!IsAppInstalled(package))
             {
-                AppPromotionData data1 = new AppPromotionData(id, name, package, image, link, score);
-                listAppData.Add(data1);
+                listAppData.Add(new AppPromotionData(id, name, package, image, link, score));
             }
             StartCoroutine(IEDownloadImage(image, id));
         }

@@ -115,8 +115,7 @@ public class BlockManager : Singleton<BlockManager>
 
     public virtual void NextLevel()
     {
-        int lev = Context.currentLevel;
-        if (lev < Singleton<GameDB>.Instance.levelManager.chapters[Context.currentChap - 1].levels.Length)
+        if (Context.currentLevel < Singleton<GameDB>.Instance.levelManager.chapters[Context.currentChap - 1].levels.Length)
         {
             Context.currentLevel++;
         }
@@ -284,14 +283,14 @@ public class BlockManager : Singleton<BlockManager>
             {
                 if(testChap ==2 && testLevel == 1)
                 {
-                    TutChap2Controller p2 = SimplePool.Spawn<TutChap2Controller>(tutChap2);
+                    SimplePool.Spawn<TutChap2Controller>(tutChap2);
                 }
             }
             else
             {
                 if (Context.currentChap == 2)
                 {
-                    TutChap2Controller p2 = SimplePool.Spawn<TutChap2Controller>(tutChap2);
+                    SimplePool.Spawn<TutChap2Controller>(tutChap2);
                     DataManager.SetShowIntro(2);
                 }
                    
@@ -365,14 +364,14 @@ public class BlockManager : Singleton<BlockManager>
             {
                 if(testChap ==1 && testLevel == 1)
                 {
-                    TutController p = SimplePool.Spawn<TutController>(tutChap1);
+                    SimplePool.Spawn<TutController>(tutChap1);
                 }
             }
             else
             {
                 if (Context.currentChap== 1)
                 {
-                    TutController p = SimplePool.Spawn<TutController>(tutChap1);
+                    SimplePool.Spawn<TutController>(tutChap1);
                     DataManager.SetShowIntro(1);
                 }
             }
@@ -484,7 +483,7 @@ public class BlockManager : Singleton<BlockManager>
     public void ResetDirection()
     {
         character.sprite = spriteDown;
-        character.transform.localScale = new Vector3(1f, 1f, 1f); ;
+        character.transform.localScale = new Vector3(1f, 1f, 1f);
     }
 
     public void ShowNotificationNotValid()
