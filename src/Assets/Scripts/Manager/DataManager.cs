@@ -61,7 +61,7 @@ public class DataManager {
 
 	public static string StarString(int chap) {
 		string stringStar = string.Empty;
-		for(int i = 0; i < 100; ++i) {
+		for(int i = 0; i < GameConfig.NUMBER_LEVEL; ++i) {
 			if(i != 0) {
 				stringStar += ":";
 			}

@@ -85,8 +85,8 @@ public class PanelComplete : BasePanel {
 
             FirebaseAnalystic.LogEventGetCoin("win", prize);
             PanelCoinController panelCoin = FindObjectOfType<PanelCoinController>();
-			Singleton<SpawnCurrrency>.Instance.Spawn(imageCoin.transform.position, panelCoin.imageCoin.transform.position, 5);
-			panelCoin.ChangeCoinWithAnim(DataManager.Coin, 5, 0.9f, 0.25f);
+			Singleton<SpawnCurrrency>.Instance.Spawn(imageCoin.transform.position, panelCoin.imageCoin.transform.position, prize);
+			panelCoin.ChangeCoinWithAnim(DataManager.Coin, prize, 0.9f, 0.25f);
 		}
 		int chap1 = DataManager.GetCurrentLevel(1);
 		if(chap1 == 10 || chap1 == 20 || chap1 == 30) {

@@ -211,14 +211,14 @@ public class BlockManager : Singleton<BlockManager>
             
             for (int j = 0; j < w; j++)
             {
-                if (value[i,j] ==0)
+                if (value[i,j] == (int)BLOCK_TYPE.START)
                 {
 
                     blockMatrix[i, j] = SimplePool.Spawn<BlockController>(blockStartPrefab);
                     blockStart = blockMatrix[i, j];
                     markerStart.GetComponent<RectTransform>().sizeDelta = new Vector2(cellSize, cellSize);
                 }
-                else if (value[i,j] == 1)
+                else if (value[i,j] == (int)BLOCK_TYPE.END)
                 {
                     blockMatrix[i, j] = SimplePool.Spawn<BlockController>(blockEndPrefab);
                     blockEnd = blockMatrix[i, j];
@@ -232,7 +232,7 @@ public class BlockManager : Singleton<BlockManager>
                 blockMatrix[i, j].transform.localScale = Vector3.one;
                 blockMatrix[i, j].transform.localPosition = Vector3.zero;
                 blockMatrix[i, j].blockManager = this;
-                if (value[i, j] == 4)
+                if (value[i, j] == (int)BLOCK_TYPE.PATH)
                 {
                     block = blockDatabase.GetBlockByType(BLOCK_TYPE.NORMAL);
                 }
@@ -245,12 +245,12 @@ public class BlockManager : Singleton<BlockManager>
                 blockMatrix[i, j].pos = new Vector2(i, j);
                 blockMatrix[i, j].SetBlockData(block);
                 blockMatrix[i, j].indexPath = -1;
-                if (value[i, j] == 0)
+                if (value[i, j] == (int)BLOCK_TYPE.START)
                 {
                     currentBlockPath = blockMatrix[i, j];
                 }
 
-                if(value[i, j] == 5)
+                if(value[i, j] == (int)BLOCK_TYPE.TRAP)
                 {
                     listBlockTrap.Add(blockMatrix[i, j]);
                 }

@@ -553,7 +553,7 @@ public class BlockEditorManager : MonoBehaviour
         {
             for (int j = 0; j < w; j++)
             {
-                value[i, j] = 2;
+                value[i, j] = (int)BLOCK_TYPE.NORMAL;
 
                 buttonBlocks[i, j] = SimplePool.Spawn(buttonBlockPrefab);
                 buttonBlocks[i, j].name = "B_" + i + "-" + j;
