@@ -6,7 +6,7 @@ using Example;
 using UnityEngine;
 using Xunit;
 
-// The level editor ("LevelEditor2") and its test scene ("GameTestScene"): jobs 18 to 22.
+// The level editor ("LevelEditor2") and its test scene ("GameTestScene").
 public class EditorTests : GameTest
 {
     // A 4x3 grid in chapter 1: START at 0-0, END at 2-2, a TRAP at 1-0; the path 0-1, 0-2, 1-2, a star on each.
